@@ -42,9 +42,9 @@ namespace GlobalConfig
             // Runtime assemblies are resolved from the running framework's directory, while the
             // two local libraries are expected beside the executable.
             assemblies = new string[5] 
-                {   System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory() + "system.dll",
-                    System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory() + "system.drawing.dll",
-                    System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory() + "system.windows.forms.dll",
+                {   Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "System.dll"),
+                    Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "System.Drawing.dll"),
+                    Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "System.Windows.Forms.dll"),
                     Path.GetDirectoryName(Application.ExecutablePath) + "\\icspcapi.dll",
                     Path.GetDirectoryName(Application.ExecutablePath) + "\\cspcutil.dll" };
 

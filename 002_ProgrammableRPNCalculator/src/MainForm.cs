@@ -1886,12 +1886,12 @@ namespace Programmable_RPN_Calculator
 			// Repeats until the code compiles without errors or the user closes the error form
 			// with no choice. SyntaxErrorsExist fills in Error with the error to show next.
 			while (!Cancelled && 
-				inMemoryCompiler.SyntaxErrorsExist(sourceCode.Code, ref Error))
+				inMemoryCompiler.SyntaxErrorsExist(sourceCode.Code, out Error))
 			{
 				using (ErrorMessageForm ErrorMessageForm = new ErrorMessageForm(Error))
 				{
 					ErrorMessageForm.ShowDialog();
-					if(ErrorMessageForm.Mode == ErrorMessageForm.ModeType.ErrorMessage)
+					if(ErrorMessageForm.Mode == ErrorMessageForm.ModeType.EditCode)
 					{
 						// The user wants to fix up the code (either visually or by
 						// examining the flagged item.
@@ -1900,33 +1900,33 @@ namespace Programmable_RPN_Calculator
 						// ForceCompile comes before Compile, so the edited code or the changed
 						// settings are compiled again instead of reusing an earlier result.
 						inMemoryCompiler.ForceCompile();
-						inMemoryCompiler.Compile(sourceCode.Code, ref Error);
+						inMemoryCompiler.Compile(sourceCode.Code, out Error);
 						dirty = true;
 					}
-					else if(ErrorMessageForm.Mode == ErrorMessageForm.ModeType.GoToWarningLevel)
-						// if show warnings.
+					else if(ErrorMessageForm.Mode == ErrorMessageForm.ModeType.AddAssemblies)
+						// if configure assemblies.
 					{
 						using (SettingsForm settingsForm = new
-							SettingsForm(SettingsForm.InitialTabPage.Warnings))
+							SettingsForm(SettingsForm.InitialTabPage.Assemblies))
 						{
 							if (settingsForm.ShowDialog() == DialogResult.OK)
 							{
 								inMemoryCompiler.ForceCompile();
-								inMemoryCompiler.Compile(sourceCode.Code, ref Error);
+								inMemoryCompiler.Compile(sourceCode.Code, out Error);
 								dirty = true;
 							}
 						}
 
 					}
-					else if(ErrorMessageForm.Mode == ErrorMessageForm.ModeType.GoToRuntimeLevel)
+					else if(ErrorMessageForm.Mode == ErrorMessageForm.ModeType.ConfigureMisc)
 					{
 						using (SettingsForm settingsForm = new
-							SettingsForm(SettingsForm.InitialTabPage.RunTime))
+							SettingsForm(SettingsForm.InitialTabPage.Debug))
 						{
 							if (settingsForm.ShowDialog() == DialogResult.OK)
 							{
 								inMemoryCompiler.ForceCompile();
-								inMemoryCompiler.Compile(sourceCode.Code, ref Error);
+								inMemoryCompiler.Compile(sourceCode.Code, out Error);
 								dirty = true;
 							}
 						}
@@ -2104,7 +2104,7 @@ namespace Programmable_RPN_Calculator
 			CompilerError compilerError = null;
 			// The code is compiled once at startup. If it has errors, the user is guided through
 			// fixing them before the tabs are built.
-			inMemoryCompiler.Compile(sourceCode.Code, ref compilerError);
+			inMemoryCompiler.Compile(sourceCode.Code, out compilerError);
 			if (inMemoryCompiler.ErrorsExist())
 			{
 				fixErrorsButton_Click(null, null);
@@ -2286,12 +2286,12 @@ namespace Programmable_RPN_Calculator
 		{
 			CompilerError compilerError = null;
 			using (SettingsForm settingsForm = new
-				SettingsForm(SettingsForm.InitialTabPage.General))
+				SettingsForm(SettingsForm.InitialTabPage.Appearance))
 			{
 				if (settingsForm.ShowDialog() == DialogResult.OK)
 				{
 					inMemoryCompiler.ForceCompile();
-					inMemoryCompiler.Compile(sourceCode.Code, ref compilerError);
+					inMemoryCompiler.Compile(sourceCode.Code, out compilerError);
 					bool dirty;
 					AllowUserToFixSyntaxErrors(out dirty);
 					UpdateTabsAndProgrammableButtons();

@@ -118,11 +118,13 @@ namespace KSSB
             // toggled on or held down.
             bool caps = (GetKeyState((int) System.Windows.Forms.Keys.CapsLock) & 0xffff) != 0;
             bool num = (GetKeyState((int) System.Windows.Forms.Keys.NumLock) & 0xffff) != 0;
-            if (CapsLockPanel != null) 
+            // A panel is written only when its text changes: under Mono every write repaints the
+            // bar, which starts another idle pass and starves the painting of the other controls.
+            if (CapsLockPanel != null && CapsLockPanel.Text != (caps ? "CAP" : "")) 
             {
                 CapsLockPanel.Text = caps ? "CAP" : "";
             }
-            if (NumLockPanel != null) 
+            if (NumLockPanel != null && NumLockPanel.Text != (num ? "NUM" : "")) 
             {
                 NumLockPanel.Text = num ? "NUM" : "";
             }
