@@ -52,8 +52,7 @@ namespace DynamicCode
 
 		public void Save(string filePath)
 		{
-			// Text that has not changed since the last load or save is not written. This holds
-			// even when a different path is passed, such as the backup path.
+			// Text that has not changed since the last load or save is not written.
 			if (code != loadedOrSavedCode)
 			{
 				StreamWriter codeWriter = null;
@@ -84,7 +83,11 @@ namespace DynamicCode
 
 		public void Backup()
 		{
+			// The backup holds the code as loaded, so it is written although that is unchanged.
+			string saved = loadedOrSavedCode;
+			loadedOrSavedCode = null;
 			Save(GetBackupFilePath());
+			loadedOrSavedCode = saved;
 		}
 
 		public void Load()
