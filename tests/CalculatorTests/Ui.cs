@@ -90,6 +90,7 @@ namespace CalculatorTests
 			while (!condition() && DateTime.Now < end)
 			{
 				Application.DoEvents();
+				Application.RaiseIdle(EventArgs.Empty);
 				Thread.Sleep(20);
 			}
 		}
@@ -121,9 +122,10 @@ namespace CalculatorTests
 		public readonly MainForm Form;
 		readonly EventHandler onIdle;
 
-		public Calc(string funcs = null, Configuration settings = null)
+		public Calc(string funcs = null, Configuration settings = null, bool keepSettingsFile = false)
 		{
-			Ui.WriteSettings(settings);
+			if (!keepSettingsFile)
+				Ui.WriteSettings(settings);
 			File.WriteAllText(Path.Combine(Ui.Dir, "Funcs.cs"), funcs ?? Ui.DefaultFuncs);
 			Form = new MainForm();
 			onIdle = (EventHandler) Delegate.CreateDelegate(typeof(EventHandler), Form, "OnIdle");
@@ -164,10 +166,11 @@ namespace CalculatorTests
 			Idle();
 		}
 
+		/// <summary>Lets the window settle, then runs an idle pass.</summary>
 		public void Idle()
 		{
 			Application.DoEvents();
-			onIdle(this, EventArgs.Empty);
+			Application.RaiseIdle(EventArgs.Empty);
 		}
 
 		public string Entry
