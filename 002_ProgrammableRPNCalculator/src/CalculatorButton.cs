@@ -34,6 +34,17 @@ namespace Programmable_RPN_Calculator
 			get { return new Size(88, 23); }
 		}
 
+		/// <summary>
+		/// The form's scaling moves the key but keeps its height: Mono draws no caption on a key
+		/// scaled below the height of its text.
+		/// </summary>
+		protected override void ScaleCore(float dx, float dy)
+		{
+			int height = Height;
+			base.ScaleCore(dx, dy);
+			Height = height;
+		}
+
 		private void CalculatorButton_MouseEnter(object sender, EventArgs e)
 		{
 			// Calculator keys sit directly on the main form.
