@@ -7,9 +7,11 @@ namespace Programmable_RPN_Calculator
 	/// <summary>
 	/// Fills a tab page with a fixed grid of programmable button slots. The slots are added in
 	/// reverse order, so Controls[Count-1] is the first slot (top left). An empty slot has no
-	/// text and stays hidden until MainForm.AddButtonToTab fills it.
+	/// text and stays hidden until MainForm.AddButtonToTab fills it. A Panel, not a container
+	/// control, so that a clicked slot becomes the form's ActiveControl and MainForm.WndProc
+	/// takes the focus back from it.
 	/// </summary>
-	public class ButtonControl : UserControl
+	public class ButtonControl : Panel
 	{
 		/// <summary>
 		/// Grid dimensions

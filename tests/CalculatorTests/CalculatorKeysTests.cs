@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.Drawing;
 using System.Windows.Forms;
 using Programmable_RPN_Calculator;
 using Xunit;
@@ -115,6 +117,25 @@ namespace CalculatorTests
 					Assert.Equal("Invalid value:  1..2", Ui.Dialogs[1]);
 					Assert.Equal("1..2", calc.Entry);
 					Assert.Equal("", calc.Stack);
+				}
+			});
+		}
+
+		[Fact]
+		public void ReturnAfterAClickedFunctionOnlyEnters()
+		{
+			Ui.Run(() =>
+			{
+				using (Calc calc = new Calc())
+				{
+					calc.Click("Digit5", "Enter");
+					// A real click on Pi, then 1 and Return typed in the program's own message loop:
+					// Pi must not keep the focus and run again.
+					Point pi = calc.Function("Pi").PointToScreen(new Point(10, 10));
+					Process xdotool = Process.Start("xdotool", "mousemove " + pi.X + " " + pi.Y + " click 1 sleep 0.5 key 1 Return sleep 0.5");
+					string stack = null;
+					Ui.RunUntil(calc.Form, () => xdotool.HasExited && (stack = calc.Stack) != null);
+					Assert.Equal("1 3.14159265358979 5", stack);
 				}
 			});
 		}

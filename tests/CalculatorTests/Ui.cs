@@ -95,6 +95,22 @@ namespace CalculatorTests
 			}
 		}
 
+		/// <summary>
+		/// Runs the form in Application.Run, as Main does (typed keys are pre-processed there, not
+		/// in DoEvents), until the condition holds; then closes it, so the condition reads what is to be checked.
+		/// </summary>
+		public static void RunUntil(Form form, Func<bool> condition)
+		{
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+			{
+				DateTime end = DateTime.Now.AddSeconds(10);
+				timer.Interval = 50;
+				timer.Tick += delegate { if (condition() || DateTime.Now > end) { timer.Stop(); form.Close(); } };
+				timer.Start();
+				Application.Run(form);
+			}
+		}
+
 		public static T Field<T>(object owner, string name)
 		{
 			return (T) owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
