@@ -130,9 +130,11 @@ namespace CalculatorTests
 				{
 					calc.Click("Digit5", "Enter");
 					// A real click on Pi, then 1 and Return typed in the program's own message loop:
-					// Pi must not keep the focus and run again.
+					// Pi must not keep the focus and run again. The pointer then leaves: when pages are
+					// rebuilt under it, Mono can send MouseEnter to a button whose page is off the tab
+					// control, and the handler's exception makes Mono dispose every form.
 					Point pi = calc.Function("Pi").PointToScreen(new Point(10, 10));
-					Process xdotool = Process.Start("xdotool", "mousemove " + pi.X + " " + pi.Y + " click 1 sleep 0.5 key 1 Return sleep 0.5");
+					Process xdotool = Process.Start("xdotool", "mousemove " + pi.X + " " + pi.Y + " click 1 sleep 0.5 key 1 Return sleep 0.5 mousemove 0 0");
 					string stack = null;
 					Ui.RunUntil(calc.Form, () => xdotool.HasExited && (stack = calc.Stack) != null);
 					Assert.Equal("1 3.14159265358979 5", stack);
