@@ -1839,7 +1839,7 @@ namespace Programmable_RPN_Calculator
 					int i = 2;
 					while (!ButtonDisplayed)    // At least one execution of this loop
 					{
-						string s = tabPage.Text + " " + i.ToString();
+						string s = I.ButtonAttribute.TabText + " " + i.ToString();
 						tabPage = GetTabPage(s);
 						if (tabPage == null)
 						{

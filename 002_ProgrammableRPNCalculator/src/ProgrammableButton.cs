@@ -87,9 +87,9 @@ namespace Programmable_RPN_Calculator
 			{
 				MainForm mainForm = (MainForm) Parent.Parent.Parent.Parent;
 				ProgrammableButton progButton = (ProgrammableButton) sender;
-				// A right-click needs methodInfo to be set, since its Name is read here.
+				// A button with no method opens the editor at the start, as an empty name does.
 				mainForm.EditProgrammableButtonFunction(
-					progButton.methodInfo.Name);
+					progButton.methodInfo == null ? "" : progButton.methodInfo.Name);
 			}
 		}
 

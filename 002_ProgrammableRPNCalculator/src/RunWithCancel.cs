@@ -176,6 +176,8 @@ namespace Programmable_RPN_Calculator
 			// All these values retrieved for use in Run function
 			this.methodInfo = methodInfo;
 			this.arguments = arguments;
+			// A run that is cancelled leaves no result, also on an instance that has run before.
+			this.result = null;
 
 			// Action on separate thread so we can cancel user code
 			thread = new Thread(new ThreadStart(this.Run));

@@ -35,7 +35,7 @@ public class F : IAPIUser
 		public void PagesAndButtonsFollowTheAttributes()
 		{
 			StringBuilder many = new StringBuilder(Header + "[assembly: Tab(\"Big\")]\npublic class G {\n");
-			for (int i = 0; i < 41; i++)
+			for (int i = 0; i < 81; i++)
 				many.AppendFormat("[Button(\"Big\", \"\")] public double M{0:00}() {{ return {0}; }}\n", i);
 			Ui.Run(() =>
 			{
@@ -46,15 +46,16 @@ public class F : IAPIUser
 					Assert.Equal("System.Double Hyp(System.Double a, System.Double b)", calc.Function("Hyp").GetFunctionDeclaration());
 					Assert.Throws<System.InvalidOperationException>(() => calc.Function("NoButton"));
 				}
-				// A full page overflows to "Big 2"; the Next Tab key reaches it.
+				// A full page overflows to "Big 2", and that one to "Big 3"; the Next Tab key reaches them.
 				using (Calc calc = new Calc(many.Append("}").ToString()))
 				{
-					Assert.Equal(new[] { "Big", "Big 2" }, calc.Tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+					Assert.Equal(new[] { "Big", "Big 2", "Big 3" }, calc.Tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+					Assert.Same(calc.Tabs.TabPages[2], calc.Function("M80").Parent.Parent);
 					Assert.Same(calc.Tabs.TabPages[1], calc.Function("M40").Parent.Parent);
 					calc.Click("NextTab");
-					Assert.Equal(1, calc.Tabs.SelectedIndex);
+					Assert.Equal(2, calc.Tabs.SelectedIndex);
 					calc.Click("PreviousTab");
-					Assert.Equal(0, calc.Tabs.SelectedIndex);
+					Assert.Equal(1, calc.Tabs.SelectedIndex);
 				}
 			});
 		}
@@ -127,6 +128,13 @@ public class F : IAPIUser
 					xdotool.WaitForExit();
 					Assert.Equal(new[] { "Cancel this function?" }, Ui.Dialogs);
 					Assert.Equal("2", calc.Stack);
+					// A cancelled run of an instance that has run before has no result either.
+					RunWithCancel run = new RunWithCancel();
+					Assert.Equal(5.0, run.Run(calc.Function("Hyp").ButtonMethodInfo, new object[] { 3.0, 4.0 }).Result);
+					xdotool = System.Diagnostics.Process.Start("sh", "-c \"sleep 1; xdotool keydown Escape; sleep 0.5; xdotool keyup Escape\"");
+					Ui.Answer(box => box.DialogResult = DialogResult.Yes);
+					Assert.Null(run.Run(calc.Function("Loop").ButtonMethodInfo, new object[0]));
+					xdotool.WaitForExit();
 				}
 			});
 		}
