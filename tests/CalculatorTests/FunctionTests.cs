@@ -156,6 +156,18 @@ public class F : IAPIUser
 				CompilerError compilerError;
 				Assert.False(new CSPCInMemoryCompiler().Compile("unsafe class U { }", out compilerError));
 				Assert.Equal("CS0227", compilerError.ErrorNumber);
+				// A warning alone compiles, and the source is kept as compiled, unless warnings count as errors.
+				const string warns = "class W { void M() { int unused; } }";
+				CSPCInMemoryCompiler compiler = new CSPCInMemoryCompiler();
+				Assert.True(compiler.Compile(warns, out compilerError));
+				Assert.Equal(warns, compiler.CompiledSourceCode);
+				GlobalConfig.SerializeConfiguration.Settings.treatWarningsAsErrors = true;
+				Assert.False(new CSPCInMemoryCompiler().Compile(warns, out compilerError));
+				GlobalConfig.SerializeConfiguration.Settings.treatWarningsAsErrors = false;
+				Assert.Equal("CS0168", compilerError.ErrorNumber);
+				// With an error too, the error is reported, not the warning before it.
+				Assert.False(compiler.Compile("class W { void M() { int unused; } int N() { return Nope; } }", out compilerError));
+				Assert.Equal("CS0103", compilerError.ErrorNumber);
 			});
 		}
 

@@ -133,11 +133,15 @@ namespace DynamicCode
                 try
                 {
                     compilerResults = icc.CompileAssemblyFromSource(cp, sourceCode);
-                    // Errors includes warnings, so any warning also counts as failure. Only the
-                    // first entry is reported.
-                    if (compilerResults.Errors.Count > 0)
+                    // Errors includes warnings, which fail the compile only as errors (warnings as
+                    // errors). Only the first error is reported.
+                    if (compilerResults.Errors.HasErrors)
                     {
-                        compilerError = compilerResults.Errors[0];
+                        foreach (CompilerError error in compilerResults.Errors)
+                        {
+                            if (compilerError == null && !error.IsWarning)
+                                compilerError = error;
+                        }
                         bSuccess = false;
                     }
                     else
@@ -204,7 +208,7 @@ namespace DynamicCode
         {
             return ((compilerResults != null) &&
                 (compilerResults.Errors != null) &&
-                (compilerResults.Errors.Count > 0));
+                compilerResults.Errors.HasErrors);
         }
 
         /// <summary>
@@ -234,8 +238,8 @@ namespace DynamicCode
         }
 
         /// <summary>
-        /// Compile failures are ignored here. After a failed compile, CompiledAssembly may load
-        /// nothing or throw, and a FileNotFoundException yields an empty list.
+        /// Compile failures are ignored here. After a failed compile, compilerResults may be null
+        /// or CompiledAssembly may load nothing or throw; these yield an empty list.
         /// </summary>
         private ProgrammableButtonInfo[] GetMethods(string sourceCode, BindingFlags flags, bool getAllMethods)
         {
@@ -248,7 +252,7 @@ namespace DynamicCode
 
             try
             {
-                if (compilerResults.CompiledAssembly != null)
+                if (compilerResults != null && compilerResults.CompiledAssembly != null)
                 {
                     Type[] types = compilerResults.CompiledAssembly.GetTypes();
                     foreach (Type t in types)
