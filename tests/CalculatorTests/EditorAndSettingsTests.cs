@@ -169,18 +169,74 @@ namespace CalculatorTests
 					Assert.Equal(0, parts.Code.SelectionStart);
 					Assert.True(parts.Code.SelectionLength >= parts.Code.Text.Length);
 
-					// Tab indents the selected line by two spaces, Shift+Tab takes them back.
+					// Tab indents each line the selection reaches by two spaces, Shift+Tab takes them back.
 					parts.Code.Select(0, 4);
 					parts.Tab(false);
-					Assert.Equal("  a\nbbbb\nccc", parts.Code.Text);
-					parts.Code.Select(0, 6);
+					Assert.Equal("  a\n  bbbb\nccc", parts.Code.Text);
+					parts.Code.Select(0, 10);
 					parts.Tab(true);
 					Assert.Equal("a\nbbbb\nccc", parts.Code.Text);
+					parts.Code.Select(3, 1);
+					parts.Tab(false);
+					Assert.Equal("a\n  bbbb\nccc", parts.Code.Text);
 
 					parts.Code.Select(5, 0);
 					Application.DoEvents();
 					Assert.Equal("Line:  2  Column:  4", parts.Get<StatusBar>("TheStatusBar").Panels[0].Text);
 					editor.Close();
+				}
+			});
+		}
+
+		[Fact]
+		public void MethodListFindsTheChosenMethodInEditedCode()
+		{
+			Ui.Run(() =>
+			{
+				CodeForm parts;
+				using (EditCodeForm editor = OpenEditor("public class K {\n public void A() { }\n public void B() { }\n public void C() { }\n}", out parts))
+				{
+					ComboBox methods = parts.Get<ComboBox>("FunctionsComboBox");
+					Assert.Equal(3, methods.Items.Count);
+					// A and B are deleted, then C is chosen from the list that still shows them.
+					parts.Code.Text = "public class K {\n public void C() { }\n}";
+					methods.SelectedIndex = 2;
+					Assert.Equal("C", methods.Text);
+					Assert.Equal(parts.Code.Text.IndexOf("public void C()"), parts.Code.SelectionStart);
+					editor.Close();
+				}
+			});
+		}
+
+		[Fact]
+		public void SavingWritesEditedCodeAndRetriesAFailedWrite()
+		{
+			Ui.Run(() =>
+			{
+				string funcs = Path.Combine(Ui.Dir, "Funcs.cs");
+				string path = Path.Combine(Ui.Dir, "Saved.cs");
+				SourceCode source = new SourceCode("Funcs");
+				source.Load();
+				try
+				{
+					// Backing up edited code leaves the main file still to be written.
+					source.Code = "edited";
+					source.Backup();
+					source.Save();
+					Assert.Equal("edited", File.ReadAllText(funcs));
+					// A write that failed is tried again with the same text.
+					Directory.CreateDirectory(path);
+					source.Code = "again";
+					source.Save(path);
+					Directory.Delete(path);
+					source.Save(path);
+					Assert.Equal(new[] { "Cannot save file " + path }, Ui.Dialogs);
+					Assert.Equal("again", File.ReadAllText(path));
+				}
+				finally
+				{
+					File.WriteAllText(funcs, Ui.DefaultFuncs);
+					File.Delete(path);
 				}
 			});
 		}
@@ -192,14 +248,20 @@ namespace CalculatorTests
 			{
 				using (Calc calc = new Calc())
 				{
+					Button go = null;
 					Ui.Answer(editor =>
 					{
+						go = (Button) editor.Controls.Find("GoButton", true)[0];
 						editor.Controls.Find("CodeTextBox", false)[0].Text = "broken";
 						((Button) editor.Controls.Find("cancelbutton", false)[0]).PerformClick();
 					});
 					calc.Click("EditCode");
 					Assert.Equal(Ui.DefaultFuncs, File.ReadAllText(Path.Combine(Ui.Dir, "Funcs.cs")));
 					Assert.Equal(1, calc.Tabs.TabCount);
+					// The closed editor no longer works on its controls when the program is idle.
+					go.Enabled = true;
+					calc.Idle();
+					Assert.True(go.Enabled);
 				}
 			});
 		}
@@ -212,12 +274,14 @@ namespace CalculatorTests
 			Ui.Run(() =>
 			{
 				string[] tabs = null;
+				Button delete = null;
 				// The error form for CS0227 offers Configure Misc., which opens Settings on its Misc. tab.
 				Ui.Answer(form => ((Button) form.Controls.Find("configureMiscButton", false)[0]).PerformClick());
 				Ui.Answer(settings =>
 				{
 					tabs = new[] { ((TabControl) settings.Controls.Find("theTabControl", false)[0]).SelectedTab.Text };
 					ListBox assemblies = (ListBox) settings.Controls.Find("assemblyListBox", true)[0];
+					delete = (Button) settings.Controls.Find("deleteButton", true)[0];
 					// Delete with nothing selected does nothing; duplicates in any case are dropped on OK.
 					assemblies.SelectedIndex = -1;
 					Ui.Call(settings, "deleteButton_Click", null, null);
@@ -235,6 +299,10 @@ namespace CalculatorTests
 					Assert.Equal(2, SerializeConfiguration.Settings.warningLevel);
 					calc.Function("Size").PerformClick();
 					Assert.Equal("8", calc.Stack);
+					// The closed dialog no longer works on its controls when the program is idle.
+					delete.Enabled = true;
+					calc.Idle();
+					Assert.True(delete.Enabled);
 				}
 			});
 		}

@@ -105,10 +105,10 @@ namespace DynamicCode
                 Scrolling(false);
 
                 int StartLine = GetLineFromCharIndex(SelectionStart);
-                // EndLine is the line holding the first character after the selection, and the
-                // loop excludes it. A selection that ends inside a line therefore leaves that last
-                // line unchanged.
-                int EndLine = GetLineFromCharIndex(SelectionStart + SelectionLength);
+                // EndLine is the line holding the last selected character, and the loop includes
+                // it. A selection that ends with a line break therefore leaves the next line
+                // unchanged.
+                int EndLine = GetLineFromCharIndex(SelectionStart + SelectionLength - 1);
                 int SelectionStartLocation = SelectionStart;
                 int SelectionLen = SelectionLength;
 
@@ -119,10 +119,9 @@ namespace DynamicCode
                 foreach (string s in Lines) {
                     string line = s + Environment.NewLine;
 
-                    // Each line is rebuilt with Environment.NewLine, and TrimEnd below removes the
-                    // trailing one. TrimEnd also strips any other trailing whitespace from the
-                    // whole text.
-                    if ((i < StartLine) || (i >= EndLine)) {
+                    // Each line is rebuilt with Environment.NewLine, and the trailing one is left
+                    // out below.
+                    if ((i < StartLine) || (i > EndLine)) {
                         Temp.Append(line);
                     }
                     else if (!Shifted) {
@@ -142,7 +141,7 @@ namespace DynamicCode
                     i++;
                 }
 
-                Text = Temp.ToString().TrimEnd();
+                Text = Temp.ToString(0, Temp.Length - Environment.NewLine.Length);
                 
                 SelectionStart = SelectionStartLocation;
                 // The selection grows or shrinks by the net change. For example, indenting three

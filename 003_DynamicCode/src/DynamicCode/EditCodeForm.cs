@@ -91,7 +91,7 @@ namespace DynamicCode
 						bool IsPropertyGetOrSetMethod = 
 							PBInfoEach.MethodInfo.Name.IndexOf("get_") == 0 ||
 							PBInfoEach.MethodInfo.Name.IndexOf("set_") == 0;
-						if ( m != null && !IsPropertyGetOrSetMethod)
+						if ( m.Success && !IsPropertyGetOrSetMethod)
 						{
 							FunctionInfo FI = new FunctionInfo ();
 							FI.Name = PBInfoEach.MethodInfo.Name;
@@ -183,6 +183,7 @@ namespace DynamicCode
 		{
 			if( disposing )
 			{
+				Application.Idle -= new EventHandler(OnIdle);
 				if (components != null) 
 				{
 					components.Dispose();
@@ -546,10 +547,14 @@ namespace DynamicCode
 			if ( !indexChanging )
 			{
 				indexChanging = true;
-				// The index is captured before the list may be rebuilt. The rebuild reselects the
-				// same index, or 0 if the new list is shorter.
-				int SelectedIndex = FunctionsComboBox.SelectedIndex;
+				// The chosen name is captured before the list may be rebuilt from edited code. The
+				// rebuild reselects the same index, or 0 if the new list is shorter, so the chosen
+				// method is then looked up again by its name.
+				string SelectedName = FunctionsComboBox.Text;
 				UpdateFunctionsIfChanged();
+				if (FunctionsComboBox.Text != SelectedName)
+					FunctionsComboBox.SelectedIndex = FunctionsComboBox.FindStringExact(SelectedName);
+				int SelectedIndex = FunctionsComboBox.SelectedIndex;
 				if (SelectedIndex >= 0)
 				{
 					FunctionInfo FI = (FunctionInfo)FunctionsComboBox.Items[SelectedIndex];

@@ -69,8 +69,8 @@ namespace DynamicCode
 			// Setting the index after InitializeComponent overrides the designer's default of the
 			// first tab.
 			theTabControl.SelectedIndex = (int)initialTabPage;
-			// Idle keeps Delete enabled only while a list item is selected. The handler is never
-			// removed, so it still runs after the dialog closes.
+			// Idle keeps Delete enabled only while a list item is selected. Dispose removes the
+			// handler.
 			Application.Idle += new EventHandler(OnIdle);
 		}
 
@@ -81,6 +81,7 @@ namespace DynamicCode
 		{
 			if( disposing )
 			{
+				Application.Idle -= new EventHandler(OnIdle);
 				if (components != null) 
 				{
 					components.Dispose();

@@ -60,6 +60,8 @@ namespace DynamicCode
 				{
 					codeWriter = new StreamWriter(filePath, false, Encoding.UTF8);
 					codeWriter.Write(code);
+					// Only a written text counts as saved, so a failed write is tried again.
+					loadedOrSavedCode = code;
 				}
 				catch (Exception)
 				{
@@ -70,9 +72,6 @@ namespace DynamicCode
 					if (codeWriter != null)
 						codeWriter.Close();
 				}
-				// This line is reached even when the write failed, so the same unchanged text is
-				// not retried until it is edited.
-				loadedOrSavedCode = code;
 			}
 		}
 
