@@ -72,6 +72,21 @@ namespace CalculatorTests
 			}).ToList();
 		}
 
+		/// <summary>Prints into preview pages; counts the text lines (bands of rows with ink) of each page.</summary>
+		static int[] TextLines(string text)
+		{
+			TextPrintDocument doc = new TextPrintDocument(text, new Font("Lucida Console", 10.2f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0))));
+			PreviewPrintController preview = new PreviewPrintController();
+			doc.PrintController = preview;
+			doc.Print();
+			return preview.GetPreviewPageInfo().Select(page =>
+			{
+				Bitmap bitmap = (Bitmap) page.Image;
+				bool[] rows = Enumerable.Range(0, bitmap.Height).Select(y => Enumerable.Range(0, bitmap.Width).Any(x => bitmap.GetPixel(x, y).A > 0 && bitmap.GetPixel(x, y).R < 128)).ToArray();
+				return Enumerable.Range(1, bitmap.Height - 1).Count(y => rows[y] && !rows[y - 1]);
+			}).ToArray();
+		}
+
 		[Fact]
 		public void PrintingDrawsEveryLineAndWrapsLongOnes()
 		{
@@ -81,6 +96,12 @@ namespace CalculatorTests
 			Assert.All(pages[0], Assert.True);
 			Assert.Equal(80 - perPage, pages[1].Count(ink => ink));
 			Assert.All(pages[1].Take(80 - perPage), Assert.True);
+			// A long line that starts near the bottom goes on at the top of the next page, where
+			// none of it falls off the page.
+			string longLine = new string('w', 1000);
+			int wrapped = TextLines(longLine).Single();
+			int[] pageLines = TextLines(string.Join("\n", Enumerable.Range(1, perPage - 2).Select(i => "line " + i)) + "\n" + longLine);
+			Assert.Equal(perPage - 2 + wrapped, pageLines.Sum());
 
 			// A line wider than the page goes on over the next lines, inside the margins.
 			TextPrintDocument doc = new TextPrintDocument("x\n" + new string('w', 300) + "\nend", new Font("Lucida Console", 10.2f));

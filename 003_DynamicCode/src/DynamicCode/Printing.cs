@@ -20,8 +20,11 @@ namespace DynamicCode
 			try
 			{
 				// A fixed-width font keeps the columns of the code aligned on the page.
-				TextPrintDocument doc = new TextPrintDocument(code, new Font("Lucida Console", 10.2f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0))));
+				Font font = new Font("Lucida Console", 10.2f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+				TextPrintDocument doc = new TextPrintDocument(code, font);
 				doc.DefaultPageSettings = pageSettings;
+				using (font)
+				using (doc)
 				using (PrintPreviewDialog dlg = new PrintPreviewDialog())
 				{
 					dlg.Document = doc;
@@ -36,8 +39,11 @@ namespace DynamicCode
 
 		public static void Print(string code, System.Drawing.Printing.PageSettings pageSettings)
 		{
-			TextPrintDocument doc = new TextPrintDocument(code, new Font("Lucida Console", 10.2f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0))));
+			Font font = new Font("Lucida Console", 10.2f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			TextPrintDocument doc = new TextPrintDocument(code, font);
 			doc.DefaultPageSettings = pageSettings;
+			using (font)
+			using (doc)
 			using (PrintDialog dlg = new PrintDialog())
 			{
 				dlg.Document = doc;

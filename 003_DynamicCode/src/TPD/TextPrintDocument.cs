@@ -59,10 +59,10 @@ namespace TPD
 			}
 
 
-			// A page is added only when a line was read but not yet printed. If the loop stopped
-			// because the page was full, lineToPrint holds the last line already printed, which
-			// can add one blank extra page.
-			ev.HasMorePages = (lineToPrint != null);
+			// A page is added when a line was read but not yet printed, or wrapped text is left
+			// over. If the loop stopped because the page was full, lineToPrint holds the last line
+			// already printed, which can add one blank extra page.
+			ev.HasMorePages = (lineToPrint != null || overflowText != null);
 		}
 
 		private int PrintLine(PrintPageEventArgs e, string text, float yStartPos) {
@@ -71,24 +71,24 @@ namespace TPD
 			Graphics g = e.Graphics;
 			Margins pageMargins = e.PageSettings.Margins;
 
-			StringFormat stringFormat = new StringFormat();
+			StringFormat stringFormat = new StringFormat(StringFormatFlags.NoClip);
  
 			//define the printing rectangle
 
-			RectangleF rectText = new RectangleF (pageMargins.Left, yStartPos, e.MarginBounds.Width, e.MarginBounds.Height);
+			RectangleF rectText = new RectangleF (pageMargins.Left, yStartPos, e.MarginBounds.Width, e.MarginBounds.Bottom - yStartPos);
 
 			int nCharacters;
 			int nLines;
  
-			// nCharacters is how much of the text fits in the margin rectangle; the rest becomes
-			// overflowText for the next call.
+			// nCharacters is how much of the text fits in the rectangle down to the bottom margin,
+			// a line that starts above it included; the rest becomes overflowText for the next page.
 			g.MeasureString(text, printFont, rectText.Size, stringFormat, out nCharacters, out nLines);
 			if (nCharacters < text.Length)
 				overflowText = text.Substring(nCharacters);
 			else
 				overflowText = null;
 
-			//Draw the word-wrapped text.  Note it doesn't clip text that falls outside of the bottom margin
+			//Draw the word-wrapped text.  Note it doesn't clip the last line where it falls outside of the bottom margin
 			g.DrawString(text, printFont, Brushes.Black, rectText, stringFormat); 
 
 			//A blank line measures as zero lines; count it as one so that printing moves on
