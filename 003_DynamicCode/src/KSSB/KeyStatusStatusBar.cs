@@ -84,8 +84,8 @@ namespace KSSB
                 NumLockPanel.Width = 40;
             }
 
-            // The static Idle event keeps a reference to this control, and nothing shown removes
-            // the handler.
+            // The static Idle event keeps a reference to this control until Dispose removes the
+            // handler.
             System.Windows.Forms.Application.Idle += new EventHandler(OnIdle);
         }
 
@@ -101,6 +101,7 @@ namespace KSSB
         {
             if (disposing)
             {
+                System.Windows.Forms.Application.Idle -= new EventHandler(OnIdle);
                 if (components != null)
                 {
                     components.Dispose();
@@ -114,10 +115,10 @@ namespace KSSB
         /// </summary>
         private void OnIdle(object sender, EventArgs e)
         {
-            // Masking with 0xffff keeps every bit of the short, so this is true when the key is
-            // toggled on or held down.
-            bool caps = (GetKeyState((int) System.Windows.Forms.Keys.CapsLock) & 0xffff) != 0;
-            bool num = (GetKeyState((int) System.Windows.Forms.Keys.NumLock) & 0xffff) != 0;
+            // Masking with 1 keeps the toggle bit, so this is true while the lock is on, whether
+            // or not the key is held down.
+            bool caps = (GetKeyState((int) System.Windows.Forms.Keys.CapsLock) & 1) != 0;
+            bool num = (GetKeyState((int) System.Windows.Forms.Keys.NumLock) & 1) != 0;
             // A panel is written only when its text changes: under Mono every write repaints the
             // bar, which starts another idle pass and starves the painting of the other controls.
             if (CapsLockPanel != null && CapsLockPanel.Text != (caps ? "CAP" : "")) 
