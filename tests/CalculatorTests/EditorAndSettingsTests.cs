@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -183,7 +185,14 @@ namespace CalculatorTests
 					parts.Code.Select(5, 0);
 					Application.DoEvents();
 					Assert.Equal("Line:  2  Column:  4", parts.Get<StatusBar>("TheStatusBar").Panels[0].Text);
-					editor.Close();
+
+					// A real Tab key, typed in the editor's own message loop, indents the selection too.
+					parts.Code.Select(0, 4);
+					Point box = parts.Code.PointToScreen(new Point(20, 20));
+					Process xdotool = Process.Start("xdotool", "mousemove " + box.X + " " + box.Y + " sleep 0.3 key Tab sleep 0.5 mousemove 0 0");
+					string text = null;
+					Ui.RunUntil(editor, () => xdotool.HasExited && (text = parts.Code.Text) != null);
+					Assert.Equal("  a\n    bbbb\nccc", text);
 				}
 			});
 		}

@@ -107,8 +107,9 @@ namespace DynamicCode
                 int StartLine = GetLineFromCharIndex(SelectionStart);
                 // EndLine is the line holding the last selected character, and the loop includes
                 // it. A selection that ends with a line break therefore leaves the next line
-                // unchanged.
-                int EndLine = GetLineFromCharIndex(SelectionStart + SelectionLength - 1);
+                // unchanged. SelectedText counts each line break once, where Mono's
+                // SelectionLength counts it twice.
+                int EndLine = GetLineFromCharIndex(SelectionStart + SelectedText.Length - 1);
                 int SelectionStartLocation = SelectionStart;
                 int SelectionLen = SelectionLength;
 
@@ -162,6 +163,9 @@ namespace DynamicCode
         {
             // Records Shift on KeyDown because KeyPress does not report modifier keys.
             Shifted = e.Shift;
+            // Mono's text box types a tab on the key down unless it is handled; the key press
+            // then indents the selection.
+            e.Handled = (e.KeyCode == Keys.Tab) && (SelectionLength > 0);
         }
 
         /// <summary>
