@@ -1087,14 +1087,14 @@ namespace Programmable_RPN_Calculator
 			pasteToolBarButton.Enabled = EditPasteMenuItem.Enabled;
 			// Checks to see if buttons on each page should be usable or
 			// grayed out
-			foreach (TabPage I in TheTabControl.TabPages)
+			foreach (TabPage tabPage in TheTabControl.TabPages)
 			{
-				foreach (ButtonControl J in I.Controls)
+				foreach (ButtonControl buttonControl in tabPage.Controls)
 				{
 					// Information stored in reverse order, update reverse order.
-					for (int K = J.Controls.Count-1; K>=0; K--)
+					for (int K = buttonControl.Controls.Count-1; K>=0; K--)
 					{
-						Control ctrl = J.Controls[K];
+						Control ctrl = buttonControl.Controls[K];
 						if (ctrl is ProgrammableButton)
 						{
 							ProgrammableButton programmableButton = (ProgrammableButton)
@@ -1785,11 +1785,11 @@ namespace Programmable_RPN_Calculator
 		private TabPage GetTabPage(string text)
 		{
 			TabPage tabPage = null;
-			foreach (TabPage T in TheTabControl.TabPages)
+			foreach (TabPage page in TheTabControl.TabPages)
 			{
-				if (T.Text == text)
+				if (page.Text == text)
 				{
-					tabPage = T;
+					tabPage = page;
 					break;
 				}
 			}
@@ -1809,16 +1809,16 @@ namespace Programmable_RPN_Calculator
 			// Tabs are now setup, except perhaps for the last tab
 			foreach (
 				ProgrammableButtonInfo
-					I in inMemoryCompiler.GetPublicMethods(sourceCode.Code))
+					programmableButtonInfo in inMemoryCompiler.GetPublicMethods(sourceCode.Code))
 			{
 				TabPage tabPage = null;
 				// Retrieve tabPage by the passed text.  If not found, of course,
 				// return null.
-				foreach (TabPage T in TheTabControl.TabPages)
+				foreach (TabPage page in TheTabControl.TabPages)
 				{
-					if (T.Text == I.ButtonAttribute.TabText)
+					if (page.Text == programmableButtonInfo.ButtonAttribute.TabText)
 					{
-						tabPage = T;
+						tabPage = page;
 						break;
 					}
 				}
@@ -1826,10 +1826,10 @@ namespace Programmable_RPN_Calculator
 				// specified tab text.
 				if (tabPage == null)
 				{
-					tabPage = CreateTabPage(I.ButtonAttribute.TabText);
+					tabPage = CreateTabPage(programmableButtonInfo.ButtonAttribute.TabText);
 					TheTabControl.TabPages.Add(tabPage);
 				}
-				bool ButtonDisplayed = AddButtonToTab(tabPage, I);
+				bool ButtonDisplayed = AddButtonToTab(tabPage, programmableButtonInfo);
 				if (!ButtonDisplayed)  // Need another tab, add into that (create it if
 					// necessary)
 				{
@@ -1839,14 +1839,14 @@ namespace Programmable_RPN_Calculator
 					int i = 2;
 					while (!ButtonDisplayed)    // At least one execution of this loop
 					{
-						string s = I.ButtonAttribute.TabText + " " + i.ToString();
+						string s = programmableButtonInfo.ButtonAttribute.TabText + " " + i.ToString();
 						tabPage = GetTabPage(s);
 						if (tabPage == null)
 						{
 							tabPage = CreateTabPage(s);
 							TheTabControl.TabPages.Add(tabPage);
 						}
-						ButtonDisplayed = AddButtonToTab(tabPage, I);
+						ButtonDisplayed = AddButtonToTab(tabPage, programmableButtonInfo);
 						i++;
 					}
 				}
@@ -1895,8 +1895,8 @@ namespace Programmable_RPN_Calculator
 					{
 						// The user wants to fix up the code (either visually or by
 						// examining the flagged item.
-						bool Cancelled1;
-						EditCode(Error.Line, Error.Column, out Cancelled1);
+						bool EditCancelled;
+						EditCode(Error.Line, Error.Column, out EditCancelled);
 						// ForceCompile comes before Compile, so the edited code or the changed
 						// settings are compiled again instead of reusing an earlier result.
 						inMemoryCompiler.ForceCompile();
@@ -2002,12 +2002,11 @@ namespace Programmable_RPN_Calculator
 		public void RunProgrammableButtonFunction(ProgrammableButton programmableButton)
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			bool dirty = false;
-			// The out value is the Cancelled flag. The function runs only when the error loop ends
-			// without the user cancelling.
-			AllowUserToFixSyntaxErrors(out dirty);
+			bool Cancelled = false;
+			// The function runs only when the error loop ends without the user cancelling.
+			AllowUserToFixSyntaxErrors(out Cancelled);
 			// Only run the function if the user did not cancel fixing the errors.
-			if (!dirty)
+			if (!Cancelled)
 			{
 				try
 				{
@@ -2292,8 +2291,8 @@ namespace Programmable_RPN_Calculator
 				{
 					inMemoryCompiler.ForceCompile();
 					inMemoryCompiler.Compile(sourceCode.Code, out compilerError);
-					bool dirty;
-					AllowUserToFixSyntaxErrors(out dirty);
+					bool Cancelled;
+					AllowUserToFixSyntaxErrors(out Cancelled);
 					UpdateTabsAndProgrammableButtons();
 				}
 			}
