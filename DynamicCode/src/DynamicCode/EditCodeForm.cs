@@ -81,10 +81,10 @@ namespace DynamicCode
 					ArrayList FuncList = new ArrayList();
 					foreach (ProgrammableButtonInfo PBInfoEach in PBInfo)
 					{
-						string pattern2 = StringLiterals.Strings.methodRE3 + PBInfoEach.MethodInfo.Name +
+						string pattern = StringLiterals.Strings.methodRE3 + PBInfoEach.MethodInfo.Name +
 							StringLiterals.Strings.methodRE2;
 						System.Text.RegularExpressions.Regex rex 
-							= new System.Text.RegularExpressions.Regex(pattern2);
+							= new System.Text.RegularExpressions.Regex(pattern);
 						System.Text.RegularExpressions.Match m = rex.Match(Code);
 						// Property accessors come back as get_/set_ methods; they are left out of
 						// the list.
@@ -173,8 +173,7 @@ namespace DynamicCode
 		}
 		private void OnIdle ( object sender, EventArgs e)
 		{
-			bool Enabled = SearchTextBox.Text.Trim().Length > 0;
-			GoButton.Enabled = Enabled;
+			GoButton.Enabled = SearchTextBox.Text.Trim().Length > 0;
 		}
 		/// <summary>
 		/// Clean up any resources being used.

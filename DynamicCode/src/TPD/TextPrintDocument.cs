@@ -33,7 +33,6 @@ namespace TPD
 			float maxLinesPerPage = 0;
 			float yPos = 0;
 			int linesPrinted = 0;
-			float leftMargin = ev.MarginBounds.Left;
 			float topMargin = ev.MarginBounds.Top;
 
 			string lineToPrint = null;
@@ -47,15 +46,13 @@ namespace TPD
 			while (linesPrinted < maxLinesPerPage && overflowText != null)
 			{
 				yPos = topMargin + linesPrinted * printFont.GetHeight(ev.Graphics);
-				int dummy = PrintLine(ev, overflowText, yPos);
-				linesPrinted += dummy;
+				linesPrinted += PrintLine(ev, overflowText, yPos);
 			}
 
 			while (linesPrinted < maxLinesPerPage && (lineToPrint = streamToPrint.ReadLine()) != null)
 			{
 				yPos = topMargin + linesPrinted * printFont.GetHeight(ev.Graphics);
-				int dummy = PrintLine(ev, lineToPrint, yPos);
-				linesPrinted += dummy;
+				linesPrinted += PrintLine(ev, lineToPrint, yPos);
 			}
 
 
