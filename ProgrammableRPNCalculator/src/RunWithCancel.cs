@@ -49,7 +49,7 @@ namespace Programmable_RPN_Calculator
 		/// <summary>
 		/// Virtual key code for the Escape key
 		/// </summary>
-		private readonly int VK_ESCAPE = 27;
+		private readonly int VK_ESCAPE = (int) Keys.Escape;
 
 		/// <summary>
 		/// A reference to the external function that can determine if the
