@@ -270,15 +270,15 @@ namespace Programmable_RPN_Calculator
 				bool selected = (e.State & DrawItemState.Selected) !=
 					DrawItemState.None;
 
-				Brush theBrushB = (selected) ? SystemBrushes.Highlight :
+				Brush backgroundBrush = (selected) ? SystemBrushes.Highlight :
 					SystemBrushes.Window;
 
-				Brush theBrushT = (selected) ? SystemBrushes.HighlightText :
+				Brush textBrush = (selected) ? SystemBrushes.HighlightText :
 					SystemBrushes.WindowText;
 
 				// background is window color if not selected,
 				// highlight if selected
-				e.Graphics.FillRectangle(theBrushB, e.Bounds);
+				e.Graphics.FillRectangle(backgroundBrush, e.Bounds);
 
 				string displayValue;
 				try
@@ -294,7 +294,7 @@ namespace Programmable_RPN_Calculator
 				}
 
 				// paint the item value as text
-				e.Graphics.DrawString(displayValue, this.Font, theBrushT,
+				e.Graphics.DrawString(displayValue, this.Font, textBrush,
 					e.Bounds);
 
 				// The focus rectangle is drawn last so it sits over the text.
