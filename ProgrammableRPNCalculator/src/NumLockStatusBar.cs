@@ -13,17 +13,14 @@ namespace Programmable_RPN_Calculator
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		/// <summary>
-		/// Dispose releases the designer components only on explicit disposal. The base call runs
-		/// on both paths and must stay last.
-		/// </summary>
 		public NumLockStatusBar() : base(false, true)
 		{
 			InitializeComponent();
 		}
 
 		/// <summary>
-		/// Clean up any resources being used.
+		/// Clean up any resources being used. Dispose releases the designer components only on
+		/// explicit disposal. The base call runs on both paths and must stay last.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
